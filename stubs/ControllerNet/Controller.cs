@@ -22,7 +22,7 @@ namespace ControllerNet
 
         double Call(FormattableString args = null, [CallerMemberName] string name = "")
         {
-            writer.WriteLine((name + " " + args?.ToString(CultureInfo.InvariantCulture)).Trim());
+            writer.WriteLine(args == null ? name : name + " " + args.ToString(CultureInfo.InvariantCulture));
             string reply = reader.ReadLine() ?? throw new Exception("Connection closed by the server");
             return reply.StartsWith("ERR ") ? throw new Exception(reply.Substring(4)) : double.Parse(reply, CultureInfo.InvariantCulture);
         }
